@@ -1,0 +1,50 @@
+using System.ComponentModel;
+using Microsoft.Win32;
+using System.Windows.Forms;
+
+namespace MelraZo {
+	public class Utility{
+
+		public Utility(){}
+	}
+
+	/// <summary>
+	/// Raised with the hotkey description that applies after a change.
+	/// </summary>
+	public delegate void HotkeyChange(object sender, IHotKey HotKey);
+
+	public interface IHotKey{
+		/// <summary>
+		/// Browsable(false) keeps these members out of a PropertyGrid.
+		/// </summary>
+		[Browsable(false)]
+		bool Windows{
+			get;
+		}
+
+		[Browsable(false)]
+		bool Control{
+			get;
+		}
+
+		[Browsable(false)]
+		bool Shift{
+			get;
+		}
+
+		[Browsable(false)]
+		bool Alt{
+			get;
+		}
+
+		[Browsable(false)]
+		Keys Key{
+			get;
+		}
+
+		[Browsable(false)]
+		string Modifiers{
+			get;
+		}
+	}
+}
