@@ -5,12 +5,6 @@ using System.Windows.Forms;
 
 namespace MelraZo
 {
-	/// <summary> 
-	/// Summary description for HotKeyControl. 
-	/// </summary> 
-	/// 
-	public delegate void HotkeyChange( HotKeyControl sender, HotKeyControl arguments);
-
 	/// <summary>
 	/// Provideds generic functionality for a Textbox control that parses and allows for setting of HotKeys
 	/// or keyboard shortcuts which are common to most windows applications.

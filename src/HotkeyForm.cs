@@ -524,7 +524,7 @@ namespace MelraZo
 				// Menu columns.
 				if(item.SubItems.Count > (int)HotkeyColumns.Command) 
 				{
-					this.comboCommand.Text=item.SubItems[(int)HotkeyColumns.Command].Text;
+					this.comboMenu.Text=this.comboCommand.Text=item.SubItems[(int)HotkeyColumns.Command].Text;
 				}
 				if(item.SubItems.Count > (int)HotkeyColumns.Menu) 
 				{
@@ -846,7 +846,7 @@ namespace MelraZo
 					listItem=this.HotkeyList.SelectedItems[0];
 					listItem.SubItems[(int)HotkeyColumns.Modifiers].Text=this.comboModifiers.Text;
 					listItem.SubItems[(int)HotkeyColumns.Key].Text=this.comboKey.Text;
-					listItem.SubItems[(int)HotkeyColumns.Command].Text=this.comboCommand.Text;
+					listItem.SubItems[(int)HotkeyColumns.Command].Text=action;
 					listItem.SubItems[(int)HotkeyColumns.Menu].Text=this.HKMenuRadio.Checked.ToString();
 				}
 				else 
@@ -854,7 +854,7 @@ namespace MelraZo
 					listItem=this.HotkeyList.Items.Add(this.textName.Text);
 					listItem.SubItems.Add(this.comboModifiers.Text);
 					listItem.SubItems.Add(this.comboKey.Text);
-					listItem.SubItems.Add(this.comboCommand.Text);
+					listItem.SubItems.Add(action);
 					listItem.SubItems.Add(this.HKMenuRadio.Checked.ToString());
 				} 
 				// The shell reads hotkeys from the registry, so the message is posted only after

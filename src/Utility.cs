@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.ComponentModel;
 using Microsoft.Win32;
 using System.Windows.Forms;
@@ -6,6 +8,21 @@ namespace MelraZo {
 	public class Utility{
 
 		public Utility(){}
+	}
+
+	/// <summary>
+	/// Sorts ListViewItems by the text of the sub-item in the given column.
+	/// </summary>
+	public class ListViewItemComparer : IComparer{
+		private int col;
+
+		public ListViewItemComparer(int column){
+			col = column;
+		}
+
+		public int Compare(object x, object y){
+			return String.Compare(((ListViewItem)x).SubItems[col].Text, ((ListViewItem)y).SubItems[col].Text);
+		}
 	}
 
 	/// <summary>
