@@ -188,10 +188,9 @@ namespace MelraZo
 		/// </summary>
 		public bool PreFilterMessage(ref Message m)
 		{
-			// Only key-down (0x100), key-up (0x101) and system key-down (0x104) pass this test, so
-			// system key-up never reaches the Win tracking below. A Win key released together with
-			// Alt can therefore leave winDown set.
-			if(m.Msg == (int) 0x100 || m.Msg == (int) 0x101 || m.Msg == (int) 0x104)
+			// Only key-down (0x100), key-up (0x101), system key-down (0x104) and system key-up
+			// (0x105) pass this test, so a Win key released together with Alt still clears winDown.
+			if(m.Msg == (int) 0x100 || m.Msg == (int) 0x101 || m.Msg == (int) 0x104 || m.Msg == (int) 0x105)
 			{
 				// Alt combinations arrive as the system key-down message, so it must count as a
 				// press here. Without it Alt+key would never be captured.
@@ -275,6 +274,9 @@ namespace MelraZo
 			{
 				components.Dispose();
 			}
+			// The application-wide filter added in the constructor goes with the control.
+			if( disposing )
+				Application.RemoveMessageFilter(this);
 			base.Dispose( disposing );
 		}
 		#region Component Designer generated code

@@ -467,13 +467,13 @@ namespace MelraZo
 			// 
 			this.openFileDialog.DefaultExt = "exe";
 			this.openFileDialog.Filter = "Programs|*.exe|All files|*.*";
-			this.openFileDialog.InitialDirectory = "%ProgramFiles%";
+			this.openFileDialog.InitialDirectory = System.Environment.ExpandEnvironmentVariables("%ProgramFiles%");
 			this.openFileDialog.Title = "Choose a program (or file) to launch with this hotkey:";
 			// 
 			// folderBrowserDialog
 			// 
 			this.folderBrowserDialog.Description = "Choose a folder to show as a menu when the hotkey is pressed";
-			this.folderBrowserDialog.SelectedPath = "%USERPROFILE%";
+			this.folderBrowserDialog.SelectedPath = System.Environment.ExpandEnvironmentVariables("%USERPROFILE%");
 			// 
 			// HotkeyForm
 			// 
@@ -664,21 +664,27 @@ namespace MelraZo
 			RegistryKey szID=Registry.CurrentUser.OpenSubKey(szIDs, true);
 			// only allow clearing core/module hotkeys
 			if(this.textName.Text.StartsWith("Module_") || this.textName.Text.StartsWith("Core_"))
+			{
 				szID.SetValue(this.textName.Text, "");
+				if(HotkeyList.SelectedItems.Count > 0)
+					HotkeyList.SelectedItems[0].SubItems[(int)HotkeyColumns.Modifiers].Text=HotkeyList.SelectedItems[0].SubItems[(int)HotkeyColumns.Key].Text="";
+			}
 			szID.Close();
 		}
 
 		private void buttonRemove_Click(object sender, System.EventArgs e)
 		{
-			// Names without the "Module_"/"Core_" prefix are deleted at once. Prefixed names are
-			// deleted only after the user confirms with Yes.
+			// Only a selected row is deleted. Names without the "Module_"/"Core_" prefix are deleted
+			// at once. Prefixed names are deleted only after the user confirms with Yes.
+			if(HotkeyList.SelectedItems.Count == 0)
+				return;
 			if((!textName.Text.StartsWith("Module_") && !textName.Text.StartsWith("Core_")) 
 				|| MessageBox.Show("We've detected that this hotkey is probably a Core hotkey \nor one associated with a specific plugin.\nIf you're still using the corresponding plugin,\nyou probably want to Clear it, instead of Deleting it.", "Are you sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question).Equals(DialogResult.Yes))
 			{
 				RegistryKey szID=Registry.CurrentUser.OpenSubKey(szIDs, true);
 				szID.DeleteValue(this.textName.Text);
 				szID.Close();
-				// This expects a selected row; the registry value is deleted first, then the row.
+				// The registry value is deleted first, then the row.
 				HotkeyList.SelectedItems[0].Remove();
 				this.textName.Enabled=false;
 			}

@@ -207,6 +207,11 @@ namespace MelraZo.Tests
 			tool.Click(tool.Hotkeys, "buttonRemove");
 			Assert.Null(ConfigTool.Stored(@"Hotkey\szIDs", "Run Notepad"));
 			Assert.Null(Row("Run Notepad"));
+			// With no row selected, after a Delete or a New, Delete does nothing.
+			tool.Click(tool.Hotkeys, "buttonRemove");
+			tool.Click(tool.Hotkeys, "buttonNew");
+			tool.Click(tool.Hotkeys, "buttonRemove");
+			Assert.Equal(2, Get<ListView>("HotkeyList").Items.Count);
 		}
 
 		[Fact]
