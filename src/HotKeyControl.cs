@@ -139,7 +139,7 @@ namespace MelraZo
 		private bool ctrlDown = false;
 		private bool altDown = false;
 		private bool shiftDown = false;
-		private Keys hotKey = (Keys) 0; 
+		private Keys hotKey = Keys.None; 
 		private string modifiers = "";
 		/// <summary>
 		/// Constructor.  Register with the Messagepump to receive messages.
@@ -190,11 +190,11 @@ namespace MelraZo
 		{
 			// Only key-down (0x100), key-up (0x101), system key-down (0x104) and system key-up
 			// (0x105) pass this test, so a Win key released together with Alt still clears winDown.
-			if(m.Msg == (int) 0x100 || m.Msg == (int) 0x101 || m.Msg == (int) 0x104 || m.Msg == (int) 0x105)
+			if(m.Msg == 0x100 || m.Msg == 0x101 || m.Msg == 0x104 || m.Msg == 0x105)
 			{
 				// Alt combinations arrive as the system key-down message, so it must count as a
 				// press here. Without it Alt+key would never be captured.
-				bool keyDown = (m.Msg == (int) 0x100 || m.Msg == (int) 0x104 ); //WM_KEYDOWN or WM_SYSKEYDOWN
+				bool keyDown = (m.Msg == 0x100 || m.Msg == 0x104 ); //WM_KEYDOWN or WM_SYSKEYDOWN
 				// The mask keeps only the key code bits of WParam. Modifiers are read separately
 				// from the current keyboard state, because the message carries only the one key.
 				Keys virtKey = (Keys) ((int)m.WParam) & Keys.KeyCode;
@@ -209,8 +209,8 @@ namespace MelraZo
 					//All modifiers set here.  backtab key has funny virt code
 					// ignore if it happens.
 					// so does PA1 - unix signal on the mainframe.
-					if(   keyDown && virtKey != Keys.ControlKey && virtKey != (Keys) 0x00020000 
-						 && virtKey != Keys.ShiftKey && virtKey != (Keys) 0x00010000 && virtKey != (Keys) 0x00040000
+					if(   keyDown && virtKey != Keys.ControlKey && virtKey != Keys.Control 
+						 && virtKey != Keys.ShiftKey && virtKey != Keys.Shift && virtKey != Keys.Alt
 						 && virtKey != Keys.Menu && virtKey != Keys.LWin && virtKey != Keys.RWin) 
 						// Fires when user defined hot key is pressed.
 					{
