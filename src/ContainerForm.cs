@@ -176,10 +176,9 @@ namespace MelraZo
 		/// <returns></returns>
 		private WeifenLuo.WinFormsUI.DockContent FindDocument(string text)
 		{
-			WeifenLuo.WinFormsUI.DockContent[] documents = dockPanel.Documents;
 			// Matching is by Text, so the first document with that title wins, and null means
 			// none.
-			foreach (WeifenLuo.WinFormsUI.DockContent content in documents)
+			foreach (WeifenLuo.WinFormsUI.DockContent content in dockPanel.Documents)
 				if (content.Text == text)
 					return content;
 

@@ -513,7 +513,6 @@ namespace MelraZo
 				if(item.SubItems[(int)HotkeyColumns.Modifiers] != null) 
 				{
 					string mods=item.SubItems[(int)HotkeyColumns.Modifiers].Text;
-					int index = comboModifiers.Items.IndexOf( mods );
 					this.comboModifiers.Text=mods.Trim();
 				}
 				if(item.SubItems[(int)HotkeyColumns.Key] != null) 
